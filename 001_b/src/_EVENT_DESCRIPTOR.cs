@@ -1,0 +1,13 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// Opaque 16-byte native layout, matched by Size only.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 16)]
+[UnsafeValueType]
+[NativeCppClass]
+internal struct _EVENT_DESCRIPTOR
+{
+    private long _data;
+}

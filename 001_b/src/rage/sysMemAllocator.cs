@@ -1,0 +1,15 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace rage
+{
+    /// <summary>
+    /// Opaque 8-byte native layout, matched by Size only.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    [NativeCppClass]
+    internal struct sysMemAllocator
+    {
+        private long _data;
+    }
+}
