@@ -14,7 +14,7 @@ namespace ScriptManager
     {
         private PauseMenu scriptMenu;
         private ManagedScriptInstance[] _managedScripts;
-        private PauseMenu parentMenu = new PauseMenu(MenuType.Main);
+        private PauseMenu parentMenu = new PauseMenu(MenuType.Settings);
         private bool bScriptDomainNeedsReload = false;
 
         public ScriptMain()
@@ -62,7 +62,7 @@ namespace ScriptManager
                 // This section declares the main "Scripts (.NET)" menu item.
                 scriptMenu = new PauseMenu();
                 // The first frame only creates the submenu. It is filled on later ticks.
-                parentMenu.AddItem("Scripts (.NET)", MenuItemType.SubMenu, 0, scriptMenu.MenuID);
+                parentMenu.AddItem("Scripts (.NET)", MenuItemType.Default, 0, scriptMenu.MenuID);
             }
             else
             {
@@ -120,7 +120,7 @@ namespace ScriptManager
 
                         // Value 0 means disabled and 1 means enabled, so a disabled file is shown
                         // switched off.
-                        var item = scriptMenu.AddItem(scriptTitle, MenuSettingType.StringList, (disabledScripts != null && disabledScripts.Contains(fileName)) ? 0 : 1);
+                        var item = scriptMenu.AddItem(scriptTitle, MenuSettingType.Toggle, (disabledScripts != null && disabledScripts.Contains(fileName)) ? 0 : 1);
                         item.ValueChanged += MenuItem_ValueChanged;
                     }
 
@@ -130,7 +130,7 @@ namespace ScriptManager
                     FileVersionInfo exeInfo = FileVersionInfo.GetVersionInfo("GTA5.exe");
                     scriptMenu.AddItem(
                         string.Format("Game version {0}  ScriptHookVDotNet v{1}.{2}.{3}", exeInfo.FileVersion, scriptHookVersion.Major, scriptHookVersion.Minor, scriptHookVersion.Revision), 
-                        MenuItemType.Text
+                        MenuItemType.TextBlock
                         );
                 }
             }
