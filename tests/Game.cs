@@ -31,7 +31,7 @@ namespace ScriptManager.Tests
         }
 
         // A script that prints "tick NAME" on each tick.
-        public static string TickerSource(string name)
+        private static string TickerSource(string name)
         {
             return "public class " + name + " : GTA.Script { public " + name + "() { Tick += (s, e) => System.Console.WriteLine(\"tick " + name + "\"); } }";
         }
