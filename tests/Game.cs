@@ -16,7 +16,7 @@ namespace ScriptManager.Tests
     /// </summary>
     internal class Game : IDisposable
     {
-        public readonly string Folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        public readonly string Folder = NewFolder();
         public string Scripts => Path.Combine(Folder, "scripts");
         public string Home => Path.Combine(Folder, "home");
 
@@ -28,6 +28,11 @@ namespace ScriptManager.Tests
                 File.Copy(type.Assembly.Location, Path.Combine(Folder, Path.GetFileName(type.Assembly.Location)));
             foreach (Type type in new[] { typeof(ScriptMain), typeof(PauseMenu) })
                 File.Copy(type.Assembly.Location, Path.Combine(Scripts, Path.GetFileName(type.Assembly.Location)));
+        }
+
+        public static string NewFolder()
+        {
+            return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
         }
 
         // A script that prints "tick NAME" on each tick.

@@ -26,7 +26,7 @@ namespace ScriptManager.Tests
         // A new current domain of the script host, from an empty folder, with this file's scripts.
         private static GTA.ScriptDomain LoadThisFile()
         {
-            var domain = (GTA.ScriptDomain)ScriptDomain.Load(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName);
+            var domain = (GTA.ScriptDomain)ScriptDomain.Load(Game.NewFolder());
             ScriptDomain.StartScript(file);
             return domain;
         }
@@ -115,7 +115,7 @@ namespace ScriptManager.Tests
         [Fact]
         public void DisplayTextShowsSourceExtensionOrVersionAboveOne()
         {
-            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            string folder = Game.NewFolder();
 
             Assert.Equal("Hello (.cs)", ScriptHelpers.GetScriptDisplayText(Path.Combine(folder, "Hello.cs")));
             Assert.Equal("Versioned 2.3", ScriptHelpers.GetScriptDisplayText(Game.CompileScript(folder, "Versioned", "2.3")));
