@@ -129,7 +129,7 @@ namespace ScriptManager
                     // This is a relative path, so it resolves against the current directory.
                     FileVersionInfo exeInfo = FileVersionInfo.GetVersionInfo("GTA5.exe");
                     scriptMenu.AddItem(
-                        string.Format("Game version {0}  ScriptHookVDotNet v{1}.{2}.{3}", exeInfo.FileVersion, scriptHookVersion.Major, scriptHookVersion.Minor, scriptHookVersion.Revision), 
+                        string.Format("Game version {0}  ScriptHookVDotNet v{1}.{2}.{3}", exeInfo.FileVersion, scriptHookVersion.Major, scriptHookVersion.Minor, scriptHookVersion.Build), 
                         MenuItemType.TextBlock
                         );
                 }
