@@ -225,14 +225,14 @@ namespace ScriptManager
             }
         }
 
-        protected override void Dispose(bool A_0)
+        protected override void Dispose(bool disposing)
         {
             if(scriptMenu != null)
             scriptMenu.Dispose();
             if(parentMenu != null)
             parentMenu.Dispose();
 
-            base.Dispose(A_0);
+            base.Dispose(disposing);
         }
     }
 }

@@ -19,12 +19,12 @@ namespace b
         {
             // Set by Monitor.Enter only once the lock is held, so the finally block releases only
             // a lock that was actually taken.
-            bool flag = false;
+            bool lockTaken = false;
             System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
                 System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
-                Monitor.Enter(@lock, ref flag);
+                Monitor.Enter(@lock, ref lockTaken);
                 // Prepares the handler ahead of time, so that running it during unload does not
                 // first need compilation.
                 System.Runtime.CompilerServices.RuntimeHelpers.PrepareDelegate(handler);
@@ -32,7 +32,7 @@ namespace b
             }
             finally
             {
-                if (flag)
+                if (lockTaken)
                 {
                     Monitor.Exit(@lock);
                 }
@@ -53,9 +53,9 @@ namespace b
         {
             // The same delegate is subscribed to both events. If both events fire, every handler
             // runs twice.
-            EventHandler value = new EventHandler(SingletonDomainUnload);
-            AppDomain.CurrentDomain.DomainUnload += value;
-            AppDomain.CurrentDomain.ProcessExit += value;
+            EventHandler unloadHandler = new EventHandler(SingletonDomainUnload);
+            AppDomain.CurrentDomain.DomainUnload += unloadHandler;
+            AppDomain.CurrentDomain.ProcessExit += unloadHandler;
         }
 
         [System.Runtime.ConstrainedExecution.PrePrepareMethod]
@@ -64,12 +64,12 @@ namespace b
         {
             // Holds the lock for the whole walk, so AddHandler cannot change the stack while it is
             // being enumerated.
-            bool flag = false;
+            bool lockTaken = false;
             System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
                 System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
-                Monitor.Enter(@lock, ref flag);
+                Monitor.Enter(@lock, ref lockTaken);
                 IEnumerator enumerator = GetEnumerator();
                 try
                 {
@@ -87,7 +87,7 @@ namespace b
             }
             finally
             {
-                if (flag)
+                if (lockTaken)
                 {
                     Monitor.Exit(@lock);
                 }
