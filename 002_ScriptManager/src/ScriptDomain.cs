@@ -76,12 +76,12 @@ namespace ScriptManager
             {
                 // The field is read straight from the domain object that was passed in; a null
                 // domain reaches FieldInfo.GetValue as is.
-                MemberInfo method = currentDomainType.GetMembers(BindingFlags.NonPublic | BindingFlags.Instance).FirstOrDefault(x => x.Name == "_runningScripts");
-                if(method != null)
+                MemberInfo field = currentDomainType.GetMembers(BindingFlags.NonPublic | BindingFlags.Instance).FirstOrDefault(x => x.Name == "_runningScripts");
+                if(field != null)
                 {
                     // The list that comes back is the domain's own list, so adding to it or
                     // removing from it changes what the domain tracks as running.
-                    return (method as FieldInfo).GetValue(domain) as List<GTA.Script>;
+                    return (field as FieldInfo).GetValue(domain) as List<GTA.Script>;
                 }
             }
 
@@ -101,11 +101,11 @@ namespace ScriptManager
             if (currentDomainType != null)
             {
                 object currentDomain = GetCurrent();
-                MemberInfo method = currentDomainType.GetMembers(BindingFlags.NonPublic | BindingFlags.Instance).FirstOrDefault(x => x.Name == "_scriptTypes");
+                MemberInfo field = currentDomainType.GetMembers(BindingFlags.NonPublic | BindingFlags.Instance).FirstOrDefault(x => x.Name == "_scriptTypes");
 
-                if (method != null)
+                if (field != null)
                 {
-                    return (method as FieldInfo).GetValue(currentDomain) as List<Tuple<string, Type>>;
+                    return (field as FieldInfo).GetValue(currentDomain) as List<Tuple<string, Type>>;
                 }
             }
 

@@ -74,13 +74,13 @@ namespace ScriptManager
             FieldInfo threadField = scriptType.GetFields(BindingFlags.NonPublic | BindingFlags.Instance).FirstOrDefault(x => x.Name == "_thread");
             if(threadField != null)
             {
-                var scriptMain = scriptType.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).FirstOrDefault(x => x.Name == "MainLoop");
-                if(scriptMain != null)
+                var mainLoopMethod = scriptType.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).FirstOrDefault(x => x.Name == "MainLoop");
+                if(mainLoopMethod != null)
                 {
                     // The thread is stored before it is started, so the field always holds the
                     // thread that is running. The lambda captures the MethodInfo and runs it on
                     // that thread through Invoke.
-                    threadField.SetValue(script, new Thread(() => scriptMain.Invoke(script, null)));
+                    threadField.SetValue(script, new Thread(() => mainLoopMethod.Invoke(script, null)));
                     ((Thread)threadField.GetValue(script)).Start();
                 }
             }

@@ -49,7 +49,7 @@ namespace ScriptManager
             // file yields one instance holding every running script from it.
             return
                 ScriptDomain.ScriptTypes.GroupBy(x => x.Item1)
-                            .Select(script => script.ElementAt(0).Item1)
+                            .Select(group => group.ElementAt(0).Item1)
                             .Select(s => new ManagedScriptInstance(s, FindScriptsForFilename(s).ToArray())).ToArray();
         }
     }
