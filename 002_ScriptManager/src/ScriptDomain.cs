@@ -159,8 +159,7 @@ namespace ScriptManager
                 {
                     // Shows whether domain is null as a subtitle that stays for 20000 ms.
                     UI.ShowSubtitle((domain == null).ToString(), 20000);
-                    GTA.Script result = (GTA.Script)method.Invoke(domain, new object[] { scriptType });
-                    return result;
+                    return (GTA.Script)method.Invoke(domain, new object[] { scriptType });
                 }
             }
 
@@ -201,8 +200,7 @@ namespace ScriptManager
                 if (method != null)
                 {
                     // The target is null because Load is looked up as static.
-                    object result = method.Invoke(null, new object[] { path });
-                    return result;
+                    return method.Invoke(null, new object[] { path });
                 }
             }
 
@@ -222,9 +220,7 @@ namespace ScriptManager
                 // GetProperty returns null when no public CurrentDomain exists, and the line after
                 // it would then throw NullReferenceException.
                 PropertyInfo currentDomainProperty = currentDomainType.GetProperty("CurrentDomain");
-                object currentDomain = currentDomainProperty.GetValue(null, null);
-
-                return currentDomain;
+                return currentDomainProperty.GetValue(null, null);
             }
 
             return null;
